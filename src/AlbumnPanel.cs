@@ -88,7 +88,7 @@ public class AlbumnPanel : PanelBase {
 				TweenScale org_char_item_scale = TweenScale.Begin (this.m_center_item, this.m_f_center_scale_duration, this.m_v_org_scale);
 				org_char_item_scale.method = UITweener.Method.EaseInOut;
 
-				comp.DoCharAnimate(ANIM_TYPE.idle);
+				this.m_center_item.GetComponent<AlbumnScrollItem>().DoCharAnimate(ANIM_TYPE.idle);
 			}
 
 

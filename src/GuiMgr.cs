@@ -359,10 +359,7 @@ public class GuiMgr : SingleTon<GuiMgr>
         GAME_PANEL_TYPE gpt = GAME_PANEL_TYPE.None;
         if (m_history.Count > 1)
         {
-            // Stack.ToArray lists the top entry first, so index Count - 2 is the bottom entry, not
-            // the one just under the top; the two only coincide when the stack holds exactly two
-            // entries.
-            gpt = m_history.ToArray()[m_history.Count - 2].panel_type;
+            gpt = m_history.ToArray()[1].panel_type;
         }
         return gpt;
     }
@@ -622,9 +619,8 @@ public class GuiMgr : SingleTon<GuiMgr>
         // displays.
         SingleTon<GuiMgr>.inst.UpdateItemCnt(item_id, SingleTon<GlobalApp>.inst.AddOwnClassItemValue(item_id, n_item_value));
 
-        // An item other than the three currencies gets the diamond text, with its placeholder not
-        // filled in.
-        string msg = SingleTon<LocaleMgr>.inst.Get("REWARDED_WITH_DIAMOND");
+        // An item other than the three currencies gets the diamond text, with its value filled in.
+        string msg = string.Format(SingleTon<LocaleMgr>.inst.Get("REWARDED_WITH_DIAMOND"), n_item_value);
         if (item_id == ITEM_ID.Wealth_Diamond)
         {
             msg = string.Format(SingleTon<LocaleMgr>.inst.Get("REWARDED_WITH_DIAMOND"), n_item_value);
