@@ -27,15 +27,12 @@ public class GameStateMgr : SingleTon<GameStateMgr>
 
 	/// <summary>
 	/// Pushes the state and enters it; with b_loading the change happens under the modal loading
-	/// screen. The state already on top is entered again, not pushed twice.
+	/// screen.
 	/// </summary>
 	public void ForwardState(GAME_STATE_TYPE state, bool b_loading)
 	{
 		ChangeState(delegate() {
-			if (m_states.Count == 0 || m_states.Peek() != state)
-			{
-				m_states.Push(state);
-			}
+			m_states.Push(state);
 			EnterState(state, !b_loading);
 		}, b_loading);
 	}

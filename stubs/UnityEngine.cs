@@ -36,14 +36,13 @@ namespace UnityEngine
 		// One scene only: everything survives.
 		public static void DontDestroyOnLoad(Object target) { }
 
-		public static T Instantiate<T>(T original) where T : Object { return (T)World.Instantiate(original, null); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)World.Instantiate(original); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			Object o = World.Instantiate(original, null);
+			Object o = World.Instantiate(original);
 			World.GameObjectOf(o).transform.position = position;
 			return o;
 		}
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)World.Instantiate(original, parent); }
 
 		public static T FindObjectOfType<T>(bool includeInactive = false) where T : Object
 		{
@@ -66,7 +65,6 @@ namespace UnityEngine
 
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { }
 		internal GameObject(string name, bool in_scene)
 		{
@@ -171,7 +169,6 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) { return World.StartCoroutine(this, routine); }
-		public void StopAllCoroutines() { World.StopCoroutines(this); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -320,7 +317,7 @@ namespace UnityEngine
 
 		internal static void OnActiveChanged(GameObject go, bool active)
 		{
-			if (!go.m_activeSelf || go.m_destroyed) return;
+			if (go.m_destroyed) return;
 			foreach (Component c in go.m_components.ToArray())
 			{
 				if (go.activeInHierarchy != active) return;
@@ -332,7 +329,7 @@ namespace UnityEngine
 				}
 			}
 			foreach (Transform child in go.transform.m_children.ToArray())
-				if (go.activeInHierarchy == active) OnActiveChanged(child.gameObject, active);
+				if (go.activeInHierarchy == active && child.gameObject.m_activeSelf) OnActiveChanged(child.gameObject, active);
 		}
 
 		internal static List<Behaviour> ActiveBehaviours()
@@ -430,7 +427,7 @@ namespace UnityEngine
 			s_coroutines.RemoveAll(co => co.m_done);
 		}
 
-		internal static Object Instantiate(Object original, Transform parent)
+		internal static Object Instantiate(Object original)
 		{
 			GameObject src = GameObjectOf(original);
 			Dictionary<object, object> map = new Dictionary<object, object>();
@@ -438,10 +435,7 @@ namespace UnityEngine
 			clone.name = src.name + "(Clone)";
 			foreach (object c in map.Values)
 				if (c is Component comp && !(c is Transform)) Remap(comp, map);
-			clone.m_activeSelf = false;
 			s_roots.Add(clone);
-			if (parent != null) clone.transform.SetParent(parent, false);
-			clone.m_activeSelf = src.m_activeSelf;
 			if (clone.activeInHierarchy) OnActiveChanged(clone, true);
 			return (Object)map[original];
 		}

@@ -79,7 +79,7 @@ namespace UnityEngine
 
 	public enum RuntimePlatform { OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
 
-	public enum SystemLanguage { Chinese = 6, English = 10, French = 14, German = 15, Japanese = 22, Korean = 23, Spanish = 34, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
+	public enum SystemLanguage { Chinese = 6, English = 10, Japanese = 22, Korean = 23, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
 
 	public static class Application
 	{
@@ -111,9 +111,6 @@ namespace UnityEngine
 					case "en": return SystemLanguage.English;
 					case "ko": return SystemLanguage.Korean;
 					case "ja": return SystemLanguage.Japanese;
-					case "fr": return SystemLanguage.French;
-					case "de": return SystemLanguage.German;
-					case "es": return SystemLanguage.Spanish;
 					case "zh":
 						return ci.Name.Contains("Hant") || ci.Name.EndsWith("TW") || ci.Name.EndsWith("HK")
 							? SystemLanguage.ChineseTraditional : SystemLanguage.ChineseSimplified;
