@@ -36,17 +36,6 @@ public class DbMgr : SingleTon<DbMgr>
 		m_shop_item_table.Load();
 	}
 
-	/// <summary>
-	/// The player's save data, loaded first if GlobalApp has not started yet.
-	/// </summary>
-	LocalSaveData Lsd() {
-		GlobalApp ga = SingleTon<GlobalApp>.inst;
-		if (ga.m_lsd == null) {
-			ga.LoadLocalData();
-		}
-		return ga.m_lsd;
-	}
-
 	#region items
 
 	/// <summary>
@@ -107,7 +96,7 @@ public class DbMgr : SingleTon<DbMgr>
 	/// order; with none, the first slot's item comes out again.
 	/// </summary>
 	public ITEM_ID GetCraftedItem() {
-		List<OwnItemObscured> l_slots = Lsd().l_craft_item_slots;
+		List<OwnItemObscured> l_slots = SingleTon<GlobalApp>.inst.Lsd().l_craft_item_slots;
 		if (l_slots.Count == 0) {
 			return ITEM_ID.None;
 		}
@@ -139,7 +128,7 @@ public class DbMgr : SingleTon<DbMgr>
 	/// </summary>
 	public int GetCraftedItemLevel() {
 		int n_max = 0;
-		foreach (OwnItemObscured oio in Lsd().l_craft_item_slots) {
+		foreach (OwnItemObscured oio in SingleTon<GlobalApp>.inst.Lsd().l_craft_item_slots) {
 			int n_lv = oio.n_lv;
 			if (n_lv > n_max) {
 				n_max = n_lv;
@@ -209,7 +198,7 @@ public class DbMgr : SingleTon<DbMgr>
 			return COUPON_RESULT_STATE.INVALID;
 		}
 
-		if (Lsd().l_handled_coupons.Contains(code)) {
+		if (SingleTon<GlobalApp>.inst.Lsd().l_handled_coupons.Contains(code)) {
 			return COUPON_RESULT_STATE.HANDLED;
 		}
 
@@ -217,7 +206,7 @@ public class DbMgr : SingleTon<DbMgr>
 			return COUPON_RESULT_STATE.EXPIRED;
 		}
 
-		Lsd().l_handled_coupons.Add(code);
+		SingleTon<GlobalApp>.inst.Lsd().l_handled_coupons.Add(code);
 		SingleTon<GlobalApp>.inst.SaveLocalData();
 		return COUPON_RESULT_STATE.OK;
 	}

@@ -62,7 +62,7 @@ public class GlobalApp : SingleTon<GlobalApp>
 	/// <summary>
 	/// The save data, loaded first if something asks before Start.
 	/// </summary>
-	LocalSaveData Lsd() {
+	public LocalSaveData Lsd() {
 		if (m_lsd == null) {
 			LoadLocalData();
 		}
@@ -92,9 +92,9 @@ public class GlobalApp : SingleTon<GlobalApp>
 
 		if (lsd == null) {
 			lsd = NewGameData();
+		} else {
+			FixLocalData(lsd);
 		}
-
-		FixLocalData(lsd);
 		m_lsd = lsd;
 	}
 

@@ -50,11 +50,7 @@ public class LocaleMgr : SingleTon<LocaleMgr>
 	{
 		m_rows = new Dictionary<string, LocalizationDataRow>();
 
-		LocalizationDataTable table = GetComponent<LocalizationDataTable>();
-		if (table == null)
-		{
-			table = gameObject.AddComponent<LocalizationDataTable>();
-		}
+		LocalizationDataTable table = gameObject.AddComponent<LocalizationDataTable>();
 
 		try
 		{
@@ -81,11 +77,6 @@ public class LocaleMgr : SingleTon<LocaleMgr>
 	/// </summary>
 	public string Get(string key)
 	{
-		if (m_rows == null)
-		{
-			LoadTable();
-		}
-
 		LocalizationDataRow row;
 		if (key == null || !m_rows.TryGetValue(key, out row))
 		{

@@ -420,7 +420,6 @@ namespace UnityEngine
 				object w = co.m_wait;
 				if (end_of_frame ? w is WaitForEndOfFrame
 					: w is WaitForSeconds ? Time.time + 1e-4f >= co.m_until
-					: w is Coroutine inner ? inner.m_done
 					: !(w is WaitForEndOfFrame) && co.m_frame < Time.frameCount)
 					Step(co);
 			}
