@@ -262,9 +262,9 @@ public class CraftPanel : PanelBase {
 
 	void UpdateOwnObjectItemGrid() {
 
-		// Old entries are destroyed before rebuilding so the grid never shows duplicates.
+		// Old entries go back to the pool before rebuilding so the grid never shows duplicates.
 		foreach (Transform child in m_grd_object_item.transform) {
-			GameObject.Destroy (child.gameObject);
+			SingleTon<GameObjectPoolMgr>.inst.Destroy (child.gameObject, 0f);
 		}
 
 		int n = 0;
@@ -297,7 +297,7 @@ public class CraftPanel : PanelBase {
 		m_grp_object_item_dlg.transform.localScale = new Vector3 (1, 1, 1);
 
 		iTween.ScaleFrom (m_grp_object_item_dlg, iTween.Hash 
-			("delay", 0.3f, "time", 0.1f, "easeType", "EaseInOut", 
+			("delay", 0.3f, "time", 0.1f, "easeType", "easeInOutQuad", 
 			 "scale", new Vector3 (0.0f, 0.0f , 0.0f)));
 
 		SingleTon<SoundMgr>.inst.PlaySound ("snd_gui_button_cute_05", 0.3f);
