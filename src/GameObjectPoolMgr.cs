@@ -25,8 +25,6 @@ public class GameObjectPoolMgr : SingleTon<GameObjectPoolMgr>
 				return null;
 			}
 
-			// Instances destroyed elsewhere are forgotten.
-			new List<GameObject>(m_prefab_names.Keys).FindAll(x => x == null).ForEach(x => m_prefab_names.Remove(x));
 			go = Instantiate(prefab, position, rotation) as GameObject;
 			m_prefab_names[go] = prefab_name;
 		}
