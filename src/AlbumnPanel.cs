@@ -54,7 +54,7 @@ public class AlbumnPanel : PanelBase {
 			// This name is what the label shows when the item is centered.
 			g1.name = cdr.name;
 			GameObject g2 = SingleTon<AlbumnCharacterMgr>.inst.CreateCharacter(cdr.prf_name, g1.transform);
-			g2.ChangeLayerRecursivley("NGUI");
+			g2.ChangeLayerRecursively("NGUI");
 			g2.GetComponent<CharacterController>().enabled = false;
 			g2.transform.FindChild("shadow").gameObject.SetActive(false);
 			// The model sits on the NGUI layer, so it is scaled 200x, lowered 150 and turned 180

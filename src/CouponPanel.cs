@@ -8,7 +8,7 @@ public class CouponPanel : PanelBase {
 		// result.
 		string couponCode = m_inp_coupon.value.Trim().ToLower();
 		m_inp_coupon.value = string.Empty;
-		COUPON_RESULT_STATE result = SingleTon<DbMgr>.inst.ProcCuponState(couponCode);
+		COUPON_RESULT_STATE result = SingleTon<DbMgr>.inst.ProcCouponState(couponCode);
 		if (result == COUPON_RESULT_STATE.INVALID) {
 			SingleTon<PopupDlgMgr>.inst.ShowOkDlg(SingleTon<LocaleMgr>.inst.Get("INVALID_COUPON_CODE"), null);
 		} else if (result == COUPON_RESULT_STATE.HANDLED) {

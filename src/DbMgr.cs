@@ -192,7 +192,7 @@ public class DbMgr : SingleTon<DbMgr>
 	/// <summary>
 	/// Checks a coupon code; an OK code is kept as handled and saved, the caller grants its item.
 	/// </summary>
-	public COUPON_RESULT_STATE ProcCuponState(string code) {
+	public COUPON_RESULT_STATE ProcCouponState(string code) {
 		CouponDataRow cdr = GetCouponDataRow(code);
 		if (cdr == null) {
 			return COUPON_RESULT_STATE.INVALID;

@@ -558,7 +558,7 @@ public class GuiMgr : SingleTon<GuiMgr>
         pnl.RefreshGrid(ipt);
     }
 
-    public void SetBommonPanelFirstTab(BOTTOM_PANEL_TAB bpt)
+    public void SetBottomPanelFirstTab(BOTTOM_PANEL_TAB bpt)
     {
         CommonCenterBottomPanel pnl = m_pnl_common_center_bottom.GetComponent<CommonCenterBottomPanel>();
         pnl.SetFocusTab(bpt);

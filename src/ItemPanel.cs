@@ -49,9 +49,9 @@ public class ItemPanel : PanelBase {
 	void ShowTab(ITEM_PANEL_TAB ipt) {
 		RefreshGrid(ipt);
 		if (ipt == ITEM_PANEL_TAB.consume) {
-			SingleTon<GuiMgr>.inst.SetBommonPanelFirstTab(BOTTOM_PANEL_TAB.consume);
+			SingleTon<GuiMgr>.inst.SetBottomPanelFirstTab(BOTTOM_PANEL_TAB.consume);
 		} else {
-			SingleTon<GuiMgr>.inst.SetBommonPanelFirstTab(BOTTOM_PANEL_TAB.equip);
+			SingleTon<GuiMgr>.inst.SetBottomPanelFirstTab(BOTTOM_PANEL_TAB.equip);
 		}
 	}
 

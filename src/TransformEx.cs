@@ -26,7 +26,7 @@ public static class TransformEx
 	/// <summary>
 	/// Puts the object and all its descendants on the named layer.
 	/// </summary>
-	public static void ChangeLayerRecursivley(this GameObject go, string layer_name)
+	public static void ChangeLayerRecursively(this GameObject go, string layer_name)
 	{
 		SetLayer(go.transform, LayerMask.NameToLayer(layer_name));
 	}
