@@ -95,7 +95,7 @@ public class CameraFollowPresetDataTable : CsvDataTable
         idr.n_id = Int32.Parse(arr_line[0]);
         // preset_name may not contain '|' or a line break, or the row splits into the wrong
         // columns on the next load.
-        idr.preset_name = arr_line[1].ToString();
+        idr.preset_name = arr_line[1];
         idr.n_pos_offset_x = Int32.Parse(arr_line[2]);
         idr.n_pos_offset_y = Int32.Parse(arr_line[3]);
         idr.n_pos_offset_z = Int32.Parse(arr_line[4]);

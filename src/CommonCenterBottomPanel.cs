@@ -160,7 +160,7 @@ public class CommonCenterBottomPanel : PanelBase {
 			Transform t_item_lv = g.transform.FindRecursively("lbl_item_lv");
 			if (t_item_lv != null) {
 				UILabel comp1 =  t_item_lv.gameObject.GetComponent<UILabel>();
-				comp1.text = SingleTon<DbMgr>.inst.GetItemLevelString((int)item.n_lv);
+				comp1.text = SingleTon<DbMgr>.inst.GetItemLevelString(item.n_lv);
 			}
 		}
 	}

@@ -271,7 +271,7 @@ public class CraftPanel : PanelBase {
 		foreach(OwnItemObscured oio in SingleTon<GlobalApp>.inst.m_lsd.l_own_object_items) {
 			GameObject go_sitem = SingleTon<GameObjectPoolMgr>.inst.Create ("sitem_craft_object_item", Vector3.zero, Quaternion.identity, SingleTon<GuiMgr>.inst.gameObject.transform, true);
 			ItemScrollItem isi = go_sitem.GetComponent<ItemScrollItem> ();
-			isi.Open (oio.item_id, (int)oio.n_cnt, oio.uid);
+			isi.Open (oio.item_id, oio.n_cnt, oio.uid);
 
 			UIButton ubtn = go_sitem.GetComponent<UIButton>();
 			// Each entry's click is bound to its own ItemScrollItem, which reaches

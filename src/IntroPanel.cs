@@ -161,8 +161,8 @@ public class IntroPanel : PanelBase {
 	void UpdateStoryBtns() {
 		// Prologue replay appears only after the first-play prologue was seen; epilogue only after
 		// the last boss is beaten.
-		m_btn_prologue.gameObject.SetActive ( SingleTon<GlobalApp>.inst.seenPrologueFirstPlay ? true : false  );
-		m_btn_epilogue.gameObject.SetActive(SingleTon<GlobalApp>.inst.winLastBossStage ? true : false);
+		m_btn_prologue.gameObject.SetActive (SingleTon<GlobalApp>.inst.seenPrologueFirstPlay);
+		m_btn_epilogue.gameObject.SetActive(SingleTon<GlobalApp>.inst.winLastBossStage);
 	}
 
 	void UpdateBtnLocale() {

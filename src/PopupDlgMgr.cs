@@ -42,16 +42,16 @@ public class PopupDlgMgr : SingleTon<PopupDlgMgr>
 	void Awake()
 	{
 		// Widgets are found by child name, so renaming a child breaks Awake.
-		m_lbl_msg		= TransformEx.FindRecursively(this.transform, "lbl_msg").gameObject.GetComponent<UILabel>();
-		m_btn_ok		= TransformEx.FindRecursively(this.transform, "btn_ok").gameObject.GetComponent<UIButton>();
-		m_btn_yes		= TransformEx.FindRecursively(this.transform, "btn_yes").gameObject.GetComponent<UIButton>();
-		m_btn_no		= TransformEx.FindRecursively(this.transform, "btn_no").gameObject.GetComponent<UIButton>();
-		m_btn_store		= TransformEx.FindRecursively(this.transform, "btn_store").gameObject.GetComponent<UIButton>();
-		m_tex_stripe	= TransformEx.FindRecursively(this.transform, "tex_stripe").gameObject.GetComponent<UITexture>();
-		m_tex_bg		= TransformEx.FindRecursively(this.transform, "tex_bg").gameObject.GetComponent<UITexture>();
-		m_wdgt_container= TransformEx.FindRecursively(this.transform, "wdgt_container").gameObject.GetComponent<UIWidget>();
+		m_lbl_msg		= this.transform.FindRecursively("lbl_msg").gameObject.GetComponent<UILabel>();
+		m_btn_ok		= this.transform.FindRecursively("btn_ok").gameObject.GetComponent<UIButton>();
+		m_btn_yes		= this.transform.FindRecursively("btn_yes").gameObject.GetComponent<UIButton>();
+		m_btn_no		= this.transform.FindRecursively("btn_no").gameObject.GetComponent<UIButton>();
+		m_btn_store		= this.transform.FindRecursively("btn_store").gameObject.GetComponent<UIButton>();
+		m_tex_stripe	= this.transform.FindRecursively("tex_stripe").gameObject.GetComponent<UITexture>();
+		m_tex_bg		= this.transform.FindRecursively("tex_bg").gameObject.GetComponent<UITexture>();
+		m_wdgt_container= this.transform.FindRecursively("wdgt_container").gameObject.GetComponent<UIWidget>();
 		
-		m_grp_buttons	= TransformEx.FindRecursively(this.transform, "grp_buttons").gameObject;
+		m_grp_buttons	= this.transform.FindRecursively("grp_buttons").gameObject;
 	}
 
 	public void ShowOkDlg(string msg, EventDelegate.Callback act_ok = null)
