@@ -87,7 +87,7 @@ public class CommonCenterBottomPanel : PanelBase {
 	public void OnBtnConsumeItemWearOn(ITEM_ID item_id) {
 		SingleTon<SoundMgr>.inst.PlaySound("snd_gui_tap", 0f);
 		// At most 4 slots. The check uses ==, so it relies on the count never going past 4.
-		if (SingleTon<GlobalApp>.inst.m_lsd.l_consume_item_slots.Count == 4) {
+		if (SingleTon<GlobalApp>.inst.m_lsd.l_consume_item_slots.Count == GlobalApp.MAX_ITEM_SLOT) {
 			Debug.Log ("CommonCenterBottomPanel::OnBtnConsumeItemWearOn, consume item slot is full");
 			return;
 		}
@@ -114,7 +114,7 @@ public class CommonCenterBottomPanel : PanelBase {
 	
 	public void OnBtnEquipItemWearOn(string item_uid) {
 		SingleTon<SoundMgr>.inst.PlaySound("snd_gui_tap", 0f);
-		if (SingleTon<GlobalApp>.inst.m_lsd.l_equip_item_slots.Count == 4) {
+		if (SingleTon<GlobalApp>.inst.m_lsd.l_equip_item_slots.Count == GlobalApp.MAX_ITEM_SLOT) {
 			Debug.Log ("CommonCenterBottomPanel::OnBtnEquipItemWearOn, equip item slot is full");
 			return;
 		}

@@ -88,7 +88,7 @@ public class CraftPanel : PanelBase {
 	public void OnBtnCraft() {
 
 		// All three slots must be filled before crafting.
-		if (SingleTon<GlobalApp>.inst.m_lsd.l_craft_item_slots.Count < 3) { // lack of items
+		if (SingleTon<GlobalApp>.inst.m_lsd.l_craft_item_slots.Count < GlobalApp.MAX_CRAFT_SLOT) { // lack of items
 			SingleTon<PopupDlgMgr>.inst.ShowOkDlg (SingleTon<LocaleMgr>.inst.Get("HopeFullCraftSlots"), null);
 			return;
 		}

@@ -10,8 +10,8 @@ using UnityEngine;
 public class GlobalApp : SingleTon<GlobalApp>
 {
 	const string PREFS_KEY_LOCAL_SAVE_DATA = "LocalSaveData";
-	const int MAX_CRAFT_SLOT = 3;
-	const int MAX_ITEM_SLOT = 4;
+	public const int MAX_CRAFT_SLOT = 3;
+	public const int MAX_ITEM_SLOT = 4;
 
 	public LocalSaveData m_lsd = null;
 
