@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test per job of DESIGN.md, driven through the host's scene like a person.</summary>
+/// <summary>One test per job the game does, driven through the host's scene like a person.</summary>
 public class JobTests : GameTest
 {
 	static string Shown { get { return Player.Show(); } }
@@ -13,7 +13,7 @@ public class JobTests : GameTest
 	static void Esc() { Player.PressKey(KeyCode.Escape); }
 
 	[Fact]
-	public void Job01_Start()
+	public void Start()
 	{
 		string s = Shown;
 		Assert.StartsWith("screens: pnl_intro\n", s.Replace("\r", ""));
@@ -34,7 +34,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job02_Play()
+	public void Play()
 	{
 		UITexture loading = Gui.m_modal_black_screen.GetComponent<UITexture>();
 		Player.Click("btn_play");
@@ -54,7 +54,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job04_PopupDialogs()
+	public void PopupDialogs()
 	{
 		// Yes/No: the quit question on the title; back answers No.
 		Esc();
@@ -101,7 +101,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job05_StoryReplays()
+	public void StoryReplays()
 	{
 		Assert.False(On("btn_prologue") || On("btn_epilogue"));
 		App.seenPrologueFirstPlay = true;
@@ -127,7 +127,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job06_ResetGameData()
+	public void ResetGameData()
 	{
 		App.AddOwnClassItemValue(ITEM_ID.Wealth_Gold, -400, true);
 		Player.Click("btn_initgame");
@@ -147,7 +147,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job07_GooglePlay()
+	public void GooglePlay()
 	{
 		Player.Click("btn_gplaysvc_login");
 		Assert.True(SingleTon<PlatformMgr>.inst.AosIsGPlaySvcConnected());
@@ -163,7 +163,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job08_Facebook()
+	public void FacebookLoginAndInvite()
 	{
 		Assert.Contains("Facebook: logged in", Printed(() => Player.Click("btn_facebook_login")));
 		Assert.True(Facebook.Unity.FB.IsLoggedIn);
@@ -178,7 +178,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job09_SupportAndHelp()
+	public void SupportAndHelp()
 	{
 		Assert.False(On("btn_cs"));
 		Assert.Contains("OpenURL: https://example.com/lanternvale/manual/en", Printed(() => Player.Click("btn_help")));
@@ -192,7 +192,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job10_Coupon()
+	public void Coupon()
 	{
 		int n_gem = Cnt(ITEM_ID.GEM_SMALL);
 		Player.Click("btn_coupon");
@@ -209,7 +209,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job11_Crafting()
+	public void Crafting()
 	{
 		GoLobby();
 		Player.Click("pnl_common_left_middle/btn_craft");
@@ -256,7 +256,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job12_ItemScreen()
+	public void ItemScreen()
 	{
 		GoLobby();
 		Player.Click("pnl_common_left_middle/btn_item");
@@ -294,7 +294,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job13_Album()
+	public void Album()
 	{
 		GoLobby();
 		Assert.False(On("btn_albumn"));
@@ -328,7 +328,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job14_VideoAdReward()
+	public void VideoAdReward()
 	{
 		GoLobby();
 		Player.Click("btn_video_ad");
@@ -363,7 +363,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job15_ActionReward()
+	public void ActionReward()
 	{
 		GoLobby();
 		Player.Click("btn_rate");
@@ -404,7 +404,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job16_HeroScreen()
+	public void HeroScreen()
 	{
 		GoLobby();
 		Player.Click("btn_hero");
@@ -423,7 +423,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job17_Stage()
+	public void Stage()
 	{
 		GoLobby();
 		Player.Click("pnl_common_right_middle/btn_adventure");
@@ -455,7 +455,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job18_StoreScreen()
+	public void StoreScreen()
 	{
 		GoLobby();
 		Player.Click("pnl_common_left_middle/btn_store");
@@ -477,7 +477,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job19_CountersAndRewards()
+	public void CountersAndRewards()
 	{
 		GoLobby();
 		Player.Click("btn_hero");
@@ -506,7 +506,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job21_AssetPool()
+	public void AssetPool()
 	{
 		ResourcesAssetMgr res = SingleTon<ResourcesAssetMgr>.inst;
 		const string path = "Sound/snd_gui_tap";
@@ -525,7 +525,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job22_Quit()
+	public void Quit()
 	{
 		App.AddOwnClassItemValue(ITEM_ID.Wealth_Gold, 234);
 		Assert.False(PlayerPrefs.HasKey("LocalSaveData"));

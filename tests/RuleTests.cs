@@ -38,7 +38,7 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
-	public void Job03_NavigationAndBackKey()
+	public void NavigationAndBackKey()
 	{
 		// Title: back asks to quit; No keeps the game running on the title.
 		Back();
@@ -412,7 +412,7 @@ public class RuleTests : GameTest
 	static string[] Rows(CsvDataTable t) { return t.GetValues().Select(a => string.Join("|", a)).ToArray(); }
 
 	[Fact]
-	public void Job20_DataTables()
+	public void DataTables()
 	{
 		string org = Application.dataPath;
 		string dir = Path.Combine(Path.GetTempPath(), "game-test-data-" + Guid.NewGuid().ToString("N"));
